@@ -27,11 +27,11 @@ public class AIPlayer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only leaving a trigger named exactly "EndingPoint" runs the check. This class never changes
-	/// totalLapCompleted itself.
+	/// Only leaving a trigger named exactly "EndingPoint" counts a lap and runs the check.
 	/// </summary>
 	void OnTriggerExit(Collider coll) {
 		if(coll.gameObject.name == "EndingPoint") {
+			totalLapCompleted++;
 			CheckIfTotalLapCompleted();
 		}	
 	}

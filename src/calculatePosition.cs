@@ -268,8 +268,8 @@ public class calculatePosition : MonoBehaviour {
                                 // Because of how position is filled, this assignment runs once for
                                 // each rank whose sorted distance equals the player's.
                                 Const.position = raceCarTempCounterJ + 1;
-								// Shows laps done over totalLaps-1.
-								lapsLabel.text=string.Empty+CarsLaps[0]+"/"+(totalLaps-1);
+								// Shows laps done over totalLaps.
+								lapsLabel.text=string.Empty+CarsLaps[0]+"/"+totalLaps;
 							}
 						}
 					}
