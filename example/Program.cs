@@ -30,13 +30,7 @@ public static class Program
 			Console.WriteLine ("Scene loaded again; AllAds copies: " + UnityEngine.Object.FindObjectsOfType<AllAds> ().Length);
 			AllAds.instance.HideBanner ();
 		} else if (job == "videos") {
-			AllAds.instance.ShowAdmobInterstetials ();
-			AllAds.instance.ShowAdmobInterstetials ();
-			AllAds.instance.ShowHeyzAppInterstetials ();
-			AllAds.instance.ShowHeyzAppVideo ();
-			AllAds.instance.ShowHeyzAppRewardsVideo ();
-			AllAds.instance.ShowUnityVideo ();
-			AllAds.instance.ShowUnityRewardedVideo ();
+			RaceScene.PressEveryAdButton ();
 		} else if (job == "rewarded") {
 			AllAds.instance.IncentivizedHeyApp ();
 			scene.Run (RaceScene.Frame);

@@ -223,6 +223,18 @@ public class RaceScene
 		pace [player] = playerPace;
 	}
 
+	// The interstitial and video buttons: AdMob's twice, so the one loaded after the first shows too.
+	public static void PressEveryAdButton ()
+	{
+		AllAds.instance.ShowAdmobInterstetials ();
+		AllAds.instance.ShowAdmobInterstetials ();
+		AllAds.instance.ShowHeyzAppInterstetials ();
+		AllAds.instance.ShowHeyzAppVideo ();
+		AllAds.instance.ShowHeyzAppRewardsVideo ();
+		AllAds.instance.ShowUnityVideo ();
+		AllAds.instance.ShowUnityRewardedVideo ();
+	}
+
 	public void DriveBack (bool back) { pace [player] = back ? -playerPace : playerPace; }
 
 	// The car kit's damage system reports a wreck.

@@ -161,13 +161,7 @@ public class JobTests : SceneTest
 	public void InterstitialsAndVideosShowOnEachNetwork ()
 	{
 		new RaceScene ("admob=banner", "heyzap=publisher").Run (RaceScene.Frame);
-		AllAds.instance.ShowAdmobInterstetials ();
-		AllAds.instance.ShowAdmobInterstetials ();
-		AllAds.instance.ShowHeyzAppInterstetials ();
-		AllAds.instance.ShowHeyzAppVideo ();
-		AllAds.instance.ShowHeyzAppRewardsVideo ();
-		AllAds.instance.ShowUnityVideo ();
-		AllAds.instance.ShowUnityRewardedVideo ();
+		RaceScene.PressEveryAdButton ();
 		string shown = output.ToString ();
 		Assert.Equal (2, shown.Split ("AdMob: shows interstitial").Length - 1);
 		Assert.Equal (2, shown.Split ("Unity Ads: shows video").Length - 1);
