@@ -185,7 +185,7 @@ public class RaceScene
 	{
 		for (int frame = 0; frame < Math.Round (seconds / Frame); frame++) {
 			Engine.Step (Frame);
-			foreach (KeyValuePair<GameObject, float> car in pace.ToList ())
+			foreach (KeyValuePair<GameObject, float> car in pace)
 				if (car.Key.activeInHierarchy && car.Key.GetComponent<RCCCarControllerV2> ().enabled)
 					Drive (car.Key, car.Value * Time.deltaTime);
 		}
@@ -195,7 +195,7 @@ public class RaceScene
 	{
 		float from = S (car.transform.position), to = from + distance;
 		car.transform.position = At (to);
-		foreach (GameObject trigger in triggers.Values.ToList ()) {
+		foreach (GameObject trigger in triggers.Values) {
 			float at = S (trigger.transform.position);
 			if (Math.Floor ((to - at) / Lap) != Math.Floor ((from - at) / Lap))
 				Pass (car, trigger);

@@ -290,12 +290,12 @@ namespace UnityEngine
 			time += Time.deltaTime;
 			List<MonoBehaviour> scripts = scene.SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
 			Func<MonoBehaviour, bool> live = s => !s.destroyed && s.gameObject.activeInHierarchy;
-			foreach (MonoBehaviour script in scripts.Where (s => !s.awoken).ToList ())
+			foreach (MonoBehaviour script in scripts.Where (s => !s.awoken))
 				if (live (script)) {
 					script.awoken = true;
 					Call (script, "Awake");
 				}
-			foreach (MonoBehaviour script in scripts.Where (s => !s.started).ToList ())
+			foreach (MonoBehaviour script in scripts.Where (s => !s.started))
 				if (live (script) && script.awoken && script.enabled) {
 					script.started = true;
 					Call (script, "Start");
