@@ -111,7 +111,8 @@ public class LevelCompleteUI : BaseUI
 					TMC=0;
 					isLapsCount=true;
 				}
-				Singleton<GameController>.Instance.soundController.ScoreCounterSound ();
+				if(Singleton<GameController>.Instance.soundController != null)
+					Singleton<GameController>.Instance.soundController.ScoreCounterSound ();
 			}
 		}else if(isLapsCount){ // position Score
 			if(timerCount>0.0001f){
@@ -125,13 +126,15 @@ public class LevelCompleteUI : BaseUI
 					isLapsCount=false;
 					isTotalCount=true;
 				}
-				Singleton<GameController>.Instance.soundController.ScoreCounterSound ();
+				if(Singleton<GameController>.Instance.soundController != null)
+					Singleton<GameController>.Instance.soundController.ScoreCounterSound ();
 			}
 		}else if(isTotalCount){// total Score
 			if(timerCount>0.0001f){
 				timerCount=0;
 				TMC+=15;
-				Singleton<GameController>.Instance.soundController.ScoreCounterSound ();
+				if(Singleton<GameController>.Instance.soundController != null)
+					Singleton<GameController>.Instance.soundController.ScoreCounterSound ();
 				total_lbl.text=TMC.ToString();
 				if(TMC>=totalVal){
 					TMC=totalVal;
@@ -140,7 +143,8 @@ public class LevelCompleteUI : BaseUI
 					isTotalCount=false;
 					// The buttons appear only after the total has finished counting.
 					btnPanel.SetActive(true);
-					Singleton<GameController>.Instance.soundController.StopMusic ();
+					if(Singleton<GameController>.Instance.soundController != null)
+						Singleton<GameController>.Instance.soundController.StopMusic ();
 				}
 				
 			}

@@ -53,10 +53,14 @@ public class JobTests : SceneTest
 		Assert.Equal (time, scene.ui.timerCounter);
 	}
 
-	[Fact]
-	public void RaceOverScoresStoresAndContinuesHome ()
+	[Theory]
+	[InlineData (true)]
+	[InlineData (false)]
+	public void RaceOverScoresStoresAndContinuesHome (bool withSound)
 	{
 		RaceScene scene = Started ("level=1", "pace=45");
+		if (!withSound)
+			scene.game.soundController = null;
 		scene.Run (30f);
 		Assert.Equal ("200", Label ("Canvas/GameFinishPanel/TimeScore"));
 		Assert.Equal ("500", Label ("Canvas/GameFinishPanel/PositionScore"));
