@@ -98,7 +98,6 @@ public class calculatePosition : MonoBehaviour {
         // totalAICars[0..2] are deactivated.
         AIcars = new GameObject[Const.NoOfOpponents + 1];
 		AIcars[0] = playerCars[0];
-		playerCars[0] = playerCars[0];
 		Const.positionCar = AIcars[0].transform.position;
         for (tempCounter = 0; tempCounter < Const.NoOfOpponents; tempCounter++)
 		{
@@ -139,7 +138,7 @@ public class calculatePosition : MonoBehaviour {
 			AllCamsTotalDistance+=lapDistance;
 			// Each camera after the first is worth 1000, so a car at camera k scores 1000*k minus
 			// its distance to that camera.
-			camsDistance[tempCounter+1] = 1000;				// set the required distance for each lap
+			camsDistance[tempCounter+1] = lapDistance;				// set the required distance for each lap
 		}
 		totalLapDistance = AllCamsTotalDistance;
 		gamestart = true;
