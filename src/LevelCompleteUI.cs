@@ -60,25 +60,25 @@ public class LevelCompleteUI : BaseUI
 		if(Const.position == 1) {
 			positionReward = 500;
 			UnlockStars(3);
-			print(string.Concat("Player Position ", Const.position));
+			print("Player Position " + Const.position);
 		}else if(Const.position == 2) {
 			positionReward = 350;
 			UnlockStars(2);
-			print(string.Concat("Player Position ", Const.position));
+			print("Player Position " + Const.position);
 		}else if(Const.position == 3) {
 			positionReward = 200;
 			UnlockStars(1);
-			print(string.Concat("Player Position ", Const.position));
+			print("Player Position " + Const.position);
 		}else if(Const.position == 4) {
 			positionReward = 100;
 			UnlockStars(1);
-			print(string.Concat("Player Position ", Const.position));
+			print("Player Position " + Const.position);
 		}
 		
 		// Example: 1st place in a one-lap race under 100 gives 200 + 500 = 700. Convert.ToInt16
 		// throws OverflowException above 32767, and the largest sum here is 900.
 		totalVal = Convert.ToInt16(TimerScore()+positionReward);
-		Constants.SetTotalCash(Convert.ToInt16(totalVal));
+		Constants.SetTotalCash(totalVal);
 		
 	}
 	

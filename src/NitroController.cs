@@ -8,8 +8,8 @@ public class NitroController : MonoBehaviour {
 
 	// Use this for initialization
 	void  Start (){
-		vehicleControl = FindObjectOfType (typeof(VehicleControl)) as VehicleControl;
-		soundController = FindObjectOfType (typeof(SoundController)) as SoundController;
+		vehicleControl = FindObjectOfType<VehicleControl> ();
+		soundController = FindObjectOfType<SoundController> ();
 	}
 	
 	/// <summary>

@@ -44,8 +44,8 @@ public class PlayerController : MonoBehaviour {
 	public void RefreshClicked() {
 		// Local values are copied, so the car lands on the trigger only when the car root and the
 		// trigger share the same parent space.
-		transform.root.localPosition = new Vector3(resetPosList.transform.localPosition.x,resetPosList.transform.localPosition.y,resetPosList.transform.localPosition.z);
-		transform.root.localEulerAngles = new Vector3(resetPosList.transform.localEulerAngles.x,resetPosList.transform.localEulerAngles.y,resetPosList.transform.localEulerAngles.z) ;
+		transform.root.localPosition = resetPosList.transform.localPosition;
+		transform.root.localEulerAngles = resetPosList.transform.localEulerAngles;
 	}
 	
 	void OnTriggerEnter(Collider coll) {
