@@ -91,10 +91,10 @@ public class GameSceneController : MonoBehaviour {
 	/// waypoints 0 and 1 are never picked. A picked index is marked 1, and the method recurses
 	/// until it draws an unmarked one.
 	/// </summary>
-	private Transform GetRandonTransform(){
+	private Transform GetRandomTransform(){
 		val = Random.Range (2, totalWayPointList.Count);
 		if (usedValues [val] != 0) {
-			return GetRandonTransform ();
+			return GetRandomTransform ();
 		}
 		usedValues [val] = 1;
 		return totalWayPointList [val];
